@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ins : MonoBehaviour
+{
+    private void OnEnable()
+    {
+        UIData._Instance.ShowAd();
+    }
+}
