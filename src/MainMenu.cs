@@ -47,7 +47,7 @@ public class MainMenu : MonoBehaviour
             btnContainer.transform.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
-        CollisionManager.isLerp = false;
+        lerp_cam.isLerp = false;
         coins.text = PlayerPrefs.GetInt("coins").ToString();
         // UIManagers.Next sets isNext before it loads this scene, so the menu opens straight on
         // level selection.
@@ -177,9 +177,9 @@ public class MainMenu : MonoBehaviour
     }
     public void trainSlection()
     {
-        // Needs an object tagged "Control" that carries lerp_cam_main. Without it, this line
-        // throws.
-        GameObject.FindGameObjectWithTag("Control").GetComponent<lerp_cam_main>().ChangeIndex();
+        // Needs an object tagged "Control" that carries lerp_cam, which moves the camera to its next
+        // target. Without it, this line throws.
+        GameObject.FindGameObjectWithTag("Control").GetComponent<lerp_cam>().CamControl();
         Panals[0].SetActive(false);
         Panals[1].SetActive(true);
         UIData._Instance.ShowAd();
@@ -545,6 +545,7 @@ public class MainMenu : MonoBehaviour
     }
     public void RateUs(string url)
     {
+        Application.OpenURL(url);
     }
     public void gif()
     {
@@ -555,10 +556,12 @@ public class MainMenu : MonoBehaviour
 
     public void bikeattack()
     {
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.solvivo.motoattackrace.free");
     }
 
     public void car()
     {
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.solvivo.fastcarracing.game");
     }
     /// <summary>
     /// The objects shown for one train. Only the first six are switched.
