@@ -36,13 +36,13 @@ public static class Host
     /// </summary>
     public static void Tap(string name, string arg = null)
     {
-        var go = Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<Button>() != null);
-        if (go == null || !go.GetComponent<Button>().interactable)
+        var button = Engine.objects.Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        if (button == null || !button.interactable)
         {
             return;
         }
-        EventSystem.current.currentSelectedGameObject = go;
-        go.GetComponent<Button>().onClick(arg);
+        EventSystem.current.currentSelectedGameObject = button.gameObject;
+        button.onClick(arg);
         Engine.Frame(Dt);
     }
 
