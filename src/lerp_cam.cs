@@ -42,8 +42,8 @@ public class lerp_cam : MonoBehaviour
             // t grows by timeScale / transitionDuration per second. At 3.5 s and timeScale 1, t
             // reaches 2 after about 7 seconds. While timeScale is 0, t stops growing.
             t += Time.deltaTime * (Time.timeScale / transitionDuration);
-            lerpCam.transform.position = Vector3.Lerp(initialPos.position, target[i].position, t * Time.deltaTime);
-            lerpCam.transform.rotation = Quaternion.Lerp(initialPos.rotation, target[i].rotation, t * Time.deltaTime);
+            lerpCam.transform.position = Vector3.Lerp(initialPos.position, target[i].position, t);
+            lerpCam.transform.rotation = Quaternion.Lerp(initialPos.rotation, target[i].rotation, t);
 
             yield return 0;
         }

@@ -345,6 +345,8 @@ public class GameTests
         var position = Find("Camera").transform.position;
         Assert.Equal(0, position.x);
         Assert.InRange(position.z, -9.99f, -5);
+        Host.Wait(3);
+        Assert.Equal(-5, Find("Camera").transform.position.z);
         Host.Tap("CamControl");
         Assert.False(Shown("camSlider"));
         Host.Tap("CamControl");
