@@ -74,10 +74,10 @@ public class UIData : MonoBehaviour
     }
     public static bool isNewDay()
     {
-        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString().ToString()))//调用接口时要先判断该天开始以后有没有记录
+        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString()))//调用接口时要先判断该天开始以后有没有记录
         {
             string Days = PlayerPrefs.GetString("AllDay");
-            PlayerPrefs.SetString("AllDay", Days + "/" + DateTime.Now.ToLongDateString().ToString()); ;
+            PlayerPrefs.SetString("AllDay", Days + "/" + DateTime.Now.ToLongDateString());
             return true;
         }
         else
